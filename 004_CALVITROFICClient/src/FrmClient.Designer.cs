@@ -291,6 +291,7 @@ namespace CALVITRO.FIC.Client {
             this.tsbCompressionInfo.Name = "tsbCompressionInfo";
             this.tsbCompressionInfo.Size = new System.Drawing.Size(23, 22);
             this.tsbCompressionInfo.Text = "?";
+            this.tsbCompressionInfo.Click += new System.EventHandler(this.btnAboutCompression_Click);
             // 
             // tsbProceed
             // 
@@ -358,6 +359,7 @@ namespace CALVITRO.FIC.Client {
             this.tbcTabs.SelectedIndex = 0;
             this.tbcTabs.Size = new System.Drawing.Size(713, 602);
             this.tbcTabs.TabIndex = 2;
+            this.tbcTabs.SelectedIndexChanged += new System.EventHandler(this.tbcTabs_SelectedIndexChanged);
             // 
             // tabDiff
             // 

@@ -103,8 +103,8 @@ namespace CALVITRO.FIC.Client {
             Application.UseWaitCursor = true;
             Application.DoEvents();
 
-            ForwardStatistics fStats = new ForwardStatistics();
-            InverseStatistics iStats = new InverseStatistics();
+            ForwardStatistics fStats = null;
+            InverseStatistics iStats = null;
             Lib.Basic.Classes.Statistics[] statsArray = null;
 
             Settings settings = null;
@@ -140,7 +140,7 @@ namespace CALVITRO.FIC.Client {
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "Error during process...", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 AddConsoleText(ex.ToString());
-                tbcTabs.SelectedIndex = 2;
+                tbcTabs.SelectedIndex = 3;
                 this.toolStrip.Enabled = true;
                 Application.UseWaitCursor = false;
                 return;
@@ -192,7 +192,7 @@ namespace CALVITRO.FIC.Client {
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "Error during process...", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 AddConsoleText(ex.ToString());
-                tbcTabs.SelectedIndex = 2;
+                tbcTabs.SelectedIndex = 3;
                 this.toolStrip.Enabled = true;
                 Application.UseWaitCursor = false;
                 return;
@@ -294,7 +294,7 @@ namespace CALVITRO.FIC.Client {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void tbcTabs_SelectedIndexChanged(object sender, EventArgs e) {
-            if (this.tbcTabs.SelectedIndex == 2) {
+            if (this.tbcTabs.SelectedIndex == 3) {
                 txtConsole.Focus();
                 this.txtConsole.Select(this.txtConsole.Text.Length, 0);
                 this.txtConsole.ScrollToCaret();
@@ -339,11 +339,31 @@ namespace CALVITRO.FIC.Client {
 
             // A new instance is created just to read its name, author and description.
             Implementation imp = Implementations[tscImplementation.SelectedIndex].GetInstance();
+            ShowInfo(imp.Name, imp.Author, imp.Description, "Implementation info...");
+        }
+
+        /// <summary>
+        /// Shows description of selected compression.
+        /// </summary>
+        /// <param name="sender">Sender.</param>
+        /// <param name="e">Event arguments.</param>
+        private void btnAboutCompression_Click(object sender, EventArgs e) {
+            if (tscCompression.SelectedIndex == -1)
+                return;
+
+            Compression comp = Compressions[tscCompression.SelectedIndex].GetInstance();
+            ShowInfo(comp.Name, comp.Author, comp.Description, "Compression info...");
+        }
+
+        /// <summary>
+        /// Shows name, author and description of a plug-in.
+        /// </summary>
+        private static void ShowInfo(string name, string author, string description, string caption) {
             string text =
-                imp.Name +
-                "\r\n\nAuthor: " + imp.Author +
-                "\r\nDescription: " + imp.Description;
-            MessageBox.Show(text, "Implementation info...", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                name +
+                "\r\n\nAuthor: " + author +
+                "\r\nDescription: " + description;
+            MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>

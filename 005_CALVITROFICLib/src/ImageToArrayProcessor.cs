@@ -276,7 +276,7 @@ namespace CALVITRO.FIC.Lib
         /// <param name="R">red channel byte array as a result</param>
         /// <param name="G">green channel byte array as a result</param>
         /// <param name="B">blue channel byte array as a result</param>
-        public static void GetRGBArraysFromColorImage(Image source, out byte[] R, out byte[] G, out byte[] B)
+        public static void GetRGBArraysFromColorImage(Image source, ref byte[] R, ref byte[] G, ref byte[] B)
         {
             int length = source.Width * source.Height;
             R = new byte[length];
@@ -313,7 +313,7 @@ namespace CALVITRO.FIC.Lib
             byte[] linkedR = null;
             byte[] linkedG = null;
             byte[] linkedB = null;
-            GetRGBArraysFromColorImage(source, out linkedR, out linkedG, out linkedB);
+            GetRGBArraysFromColorImage(source, ref linkedR, ref linkedG, ref linkedB);
             ArrImage.ByteArrayToDoubleArray(linkedR, out R);
             ArrImage.ByteArrayToDoubleArray(linkedG, out G);
             ArrImage.ByteArrayToDoubleArray(linkedB, out B);
@@ -383,7 +383,7 @@ namespace CALVITRO.FIC.Lib
         /// <param name="Y">Y channel byte array as a result</param>
         /// <param name="Cb">Cb channel byte array as a result</param>
         /// <param name="Cr">Cr channel byte array as a result</param>
-        public static void GetYCbCrArraysFromColorImage(Image source, out byte[] Y, out byte[] Cb, out byte[] Cr)
+        public static void GetYCbCrArraysFromColorImage(Image source, ref byte[] Y, ref byte[] Cb, ref byte[] Cr)
         {
             int length = source.Width * source.Height;
             Y = new byte[length];
@@ -430,7 +430,7 @@ namespace CALVITRO.FIC.Lib
             byte[] linkedY = null;
             byte[] linkedCb = null;
             byte[] linkedCr = null;
-            GetYCbCrArraysFromColorImage(source, out linkedY, out linkedCb, out linkedCr);
+            GetYCbCrArraysFromColorImage(source, ref linkedY, ref linkedCb, ref linkedCr);
             ArrImage.ByteArrayToDoubleArray(linkedY, out Y);
             ArrImage.ByteArrayToDoubleArray(linkedCb, out Cb);
             ArrImage.ByteArrayToDoubleArray(linkedCr, out Cr);

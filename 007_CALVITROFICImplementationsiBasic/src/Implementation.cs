@@ -61,6 +61,8 @@ namespace CALVITRO.FIC.Implementations.iBasic
                 OnProgress("Forward fuzzy transformation", eIntendLevel.Level1);
                 result = ArrFT.ByteArrayToFT(img, PPB);
             }
+            SaveResult(img, "ImageArray");
+            SaveResult(result, "Components");
 
             OnProgress("Storing settings", eIntendLevel.Level1);
             // Settings are appended after the transformed data so the inverse can read
@@ -138,6 +140,18 @@ namespace CALVITRO.FIC.Implementations.iBasic
         public override CALVITRO.FIC.Lib.Basic.Classes.Settings GetEmptySettings()
         {
             return new Settings();
+        }
+
+        /// <summary>
+        /// Saves a middle result of the transformation into the current folder when
+        /// SaveResultsAsTXTFiles is on.
+        /// </summary>
+        private void SaveResult(byte[] data, string step)
+        {
+            if (!Settings.SaveResultsAsTXTFiles) return;
+            double[] values;
+            ArrImage.ByteArrayToDoubleArray(data, out values);
+            ArrImage.SaveDoubleArrayToFile(values, "iBasic_" + step + ".txt");
         }
 
         private static int GetDataLength(int width, int height, int channels)

@@ -91,7 +91,12 @@ namespace iBasic2D
 
                 OnProgress("Forward fuzzy transformation (B)...", eIntendLevel.Constant);
                 chanelB = ByteArrayToFT(b, height, width, PointsPerBase);
-                
+                SaveResult(r, "R_ImageArray");
+                SaveResult(chanelR, "R_Components");
+                SaveResult(g, "G_ImageArray");
+                SaveResult(chanelG, "G_Components");
+                SaveResult(b, "B_ImageArray");
+                SaveResult(chanelB, "B_Components");
 
                 rgbBytes = new byte[chanelR.Length * 3];
                 chanelR.CopyTo(rgbBytes, 0);
@@ -107,6 +112,8 @@ namespace iBasic2D
 
                 OnProgress("Forward fuzzy transformation...", eIntendLevel.Constant);
                 rgbBytes = ByteArrayToFT(singleByte,height, width ,PointsPerBase);
+                SaveResult(singleByte, "ImageArray");
+                SaveResult(rgbBytes, "Components");
 
             }
             
@@ -205,6 +212,18 @@ namespace iBasic2D
             }
 
             return outputImage;
+        }
+
+        /// <summary>
+        /// Saves a middle result of the transformation into the current folder when
+        /// SaveResultsAsTXTFiles is on.
+        /// </summary>
+        private void SaveResult(byte[] data, string step)
+        {
+            if (!Settings.SaveResultsAsTXTFiles) return;
+            double[] values;
+            ArrImage.ByteArrayToDoubleArray(data, out values);
+            ArrImage.SaveDoubleArrayToFile(values, "iBasic2D_" + step + ".txt");
         }
 
         private static byte[] ByteArrayToFT(byte[] source, int rows, int columns, int pointsPerBase)

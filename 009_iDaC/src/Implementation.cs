@@ -114,9 +114,9 @@ namespace iDaC
         #region inverse
         protected override Image GetImageFromComponents(byte[] components, bool calculateStatistics, out CALVITRO.FIC.Lib.Basic.Classes.InverseStatistics stats)
         {
-            int width;
-            int height;
-            PopImageSizeFromArray(ref components, out width, out height);
+            int width = 0;
+            int height = 0;
+            PopImageSizeFromArray(ref components, ref width, ref height);
             PopSettingsFromArray(ref components);
 
             Image returnImage = null;

@@ -275,7 +275,7 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
         /// set, then the raw contents in order. Example: arrays of 2 and 5 bytes give 2 + 3 + 3 + 7
         /// = 15 bytes.
         /// </summary>
-        public static void JoinArrays(out byte[] result, bool includeLengthInfo, params Array[] arrayList)
+        public static void JoinArrays(ref byte[] result, bool includeLengthInfo, params Array[] arrayList)
         {
             int size = 0;
 

@@ -33,7 +33,7 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
             private set { _IsCanceled = value; }
         }
         protected enum eIntendLevel
-        { None, Info, Details, Debug }
+        { None, Info, Details, Debug, Level1 = Info, Constant = Info, Component = Info, Inner = Details, Child = Details }
 
         protected void OnProgress(String info, eIntendLevel intendLevel) { OnProgress(info, (int)intendLevel); }
         /// <summary>
@@ -151,7 +151,7 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
         /// <param name="ret"></param>
         /// <param name="width"></param>
         /// <param name="height"></param>
-        protected void PopImageSizeFromArray(ref Byte[] ret, out Int32 width, out Int32 height)
+        protected void PopImageSizeFromArray(ref Byte[] ret, ref Int32 width, ref Int32 height)
         {
             // Expects the layout written by PushImageSizeToArray: width first, then height. The
             // array must hold at least 4 bytes.
