@@ -62,17 +62,6 @@ bool makeAxis(int length, int n_parts, int points_per_base, Axis& axis) {
     return false;
 }
 
-// Checks the arguments of a 2D transform and builds both axes.
-int prepare2D(const double* data, const double* components, int rows, int cols, int n_parts,
-              int points_per_base, int size_of_data, int size_of_components, Axis& ra, Axis& ca) {
-    if (data == 0 || components == 0) return BAD_ARGUMENTS;
-    if (!makeAxis(rows, n_parts, points_per_base, ra) || !makeAxis(cols, n_parts, points_per_base, ca))
-        return BAD_ARGUMENTS;
-    if ((long long)rows * cols != size_of_data) return BAD_DATA_SIZE;
-    if ((long long)ra.n * ca.n != size_of_components) return BAD_COMPONENT_SIZE;
-    return DONE;
-}
-
 struct Weights {
     std::vector<int> k;
     std::vector<double> w0, w1;
@@ -136,6 +125,26 @@ void inverse2D(double* data, const double* components, int rows, int cols, const
     }
 }
 
+// Checks the arguments of a 2D transform, builds both axes and runs the direct or the inverse one.
+int run2D(bool inverse, double* data, double* components, int rows, int cols, int n_parts, int points_per_base,
+          int size_of_data, int size_of_components) {
+    Axis ra, ca;
+    if (data == 0 || components == 0) return BAD_ARGUMENTS;
+    if (!makeAxis(rows, n_parts, points_per_base, ra) || !makeAxis(cols, n_parts, points_per_base, ca))
+        return BAD_ARGUMENTS;
+    if ((long long)rows * cols != size_of_data) return BAD_DATA_SIZE;
+    if ((long long)ra.n * ca.n != size_of_components) return BAD_COMPONENT_SIZE;
+    try {
+        if (inverse)
+            inverse2D(data, components, rows, cols, ra, ca);
+        else
+            direct2D(data, components, rows, cols, ra, ca);
+    } catch (...) {
+        return FAILED;
+    }
+    return DONE;
+}
+
 }  // namespace
 
 int computeNumOfComponents(int size_of_array, int points_per_base) {
@@ -180,27 +189,11 @@ double inverseFTransform(double* components, int number_of_components, int point
 }
 
 int directFTransform2D(double* data, double* components, int rows, int cols, int n_parts, int points_per_base, int size_of_data, int size_of_components) {
-    Axis ra, ca;
-    int status = prepare2D(data, components, rows, cols, n_parts, points_per_base, size_of_data, size_of_components, ra, ca);
-    if (status != DONE) return status;
-    try {
-        direct2D(data, components, rows, cols, ra, ca);
-    } catch (...) {
-        return FAILED;
-    }
-    return DONE;
+    return run2D(false, data, components, rows, cols, n_parts, points_per_base, size_of_data, size_of_components);
 }
 
 int inverseFTransform2D(double* data, double* components, int rows, int cols, int n_parts, int points_per_base, int size_of_data, int size_of_components) {
-    Axis ra, ca;
-    int status = prepare2D(data, components, rows, cols, n_parts, points_per_base, size_of_data, size_of_components, ra, ca);
-    if (status != DONE) return status;
-    try {
-        inverse2D(data, components, rows, cols, ra, ca);
-    } catch (...) {
-        return FAILED;
-    }
-    return DONE;
+    return run2D(true, data, components, rows, cols, n_parts, points_per_base, size_of_data, size_of_components);
 }
 
 int imageFTFilter(double* data, int rows, int cols, int points_per_base) {
