@@ -13,7 +13,6 @@
 // Status codes, as Proxy.CheckForExceptions reads them: 0 done, 1 the component array size is
 // wrong, 2 invalid arguments, 3 the data array size is not rows*cols, 4 any other failure.
 #include <cmath>
-#include <new>
 #include <vector>
 
 namespace {
