@@ -29,7 +29,7 @@ namespace FIC.Tests
             return Draw(width, height, (x, y) => Color.FromArgb(40 + 6 * x, 200 - 5 * y, 100 + 2 * x + 2 * y));
         }
 
-        private static Image RoundTrip(Implementation implementation, Settings settings, Image source, out QualityStatistics quality)
+        private static void RoundTrip(Implementation implementation, Settings settings, Image source, out QualityStatistics quality)
         {
             ForwardStatistics forward;
             InverseStatistics inverse;
@@ -44,7 +44,6 @@ namespace FIC.Tests
             Assert.NotNull(inverse);
             Assert.Equal(source.Size, restored.Size);
             Assert.NotEmpty(forward.ToInfoString() + inverse.ToInfoString() + quality.ToInfoString());
-            return restored;
         }
 
         public static IEnumerable<object[]> Implementations()
