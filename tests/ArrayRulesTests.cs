@@ -21,6 +21,9 @@ namespace FIC.Tests
             Assert.Equal(new byte[] { 1, 2 }, split[0]);
             Assert.Equal(new byte[] { 3, 4, 5, 6, 7 }, split[1]);
             Assert.Empty(split[2]);
+
+            ArrOperator.JoinArrays(ref joined, false, new byte[] { 1, 2 }, new byte[] { 3 });
+            Assert.Equal(new byte[] { 0, 2, 1, 2, 3 }, joined);
         }
 
         [Fact]

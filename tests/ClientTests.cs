@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CALVITRO.FIC.Client;
@@ -30,6 +31,24 @@ namespace FIC.Tests
             catch (TargetInvocationException ex)
             {
                 throw ex.InnerException;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action while a timer closes every dialog that it opens, as a user cancelling it.
+        /// </summary>
+        private static void CloseDialogs(FrmClient form, Action action)
+        {
+            using (Timer timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().ToArray())
+                        if (dialog != form)
+                            dialog.Close();
+                };
+                timer.Start();
+                action();
             }
         }
 
@@ -83,6 +102,19 @@ namespace FIC.Tests
                     Assert.True(new FileInfo(result).Length > 0);
                 }
                 Assert.Contains("Compression ratio", Get<TextBox>(form, "txtConsole").Text);
+
+                // Save result cancelled: no file, though the dialog offered the image's own name.
+                string offered = Path.GetFileNameWithoutExtension(source) + ".bmp";
+                CloseDialogs(form, () => Call(form, "btnSaveResult_Click", null, EventArgs.Empty));
+                Assert.False(File.Exists(offered));
+
+                // A compression that fails is reported, and the window is usable again.
+                Get<CompressionInfoList>(form, "Compressions")[0] = new CompressionInfo(typeof(FailingCompression), typeof(FailingCompression).Assembly.Location);
+                compressions.SelectedIndex = 0;
+                CloseDialogs(form, () => Call(form, "btnApply_Click", null, EventArgs.Empty));
+                Assert.True(Get<ToolStrip>(form, "toolStrip").Enabled);
+                Assert.False(Application.UseWaitCursor);
+                Assert.Contains("no room left", Get<TextBox>(form, "txtConsole").Text);
             }
             AppSettings.Default.ResultImageFile = "";
         }
@@ -116,5 +148,14 @@ namespace FIC.Tests
             AppSettings.Default.Save();
             Assert.True(new AppSettings().GenerateDifferencialImage);
         }
+    }
+
+    public class FailingCompression : CALVITRO.FIC.Lib.Basic.Compression.Compression
+    {
+        public override string Author => "";
+        public override string Name => "Failing";
+        public override string Description => "";
+        public override void Compress(byte[] sourceData, long sourceDataLength, Stream targetStream) => throw new IOException("no room left");
+        public override void Decompress(Stream sourceStream, ref byte[] targetData, ref long targetDataLength) { }
     }
 }

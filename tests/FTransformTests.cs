@@ -29,6 +29,13 @@ namespace FIC.Tests
         }
 
         [Fact]
+        public void TheLibraryIsFoundInTheStartupFolderWithNoOtherCandidates()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            Assert.Equal(folder, AccessManager.MakeDLLAccessable(folder, null));
+        }
+
+        [Fact]
         public void OneDimensionalTransformAveragesOverTriangularBasesAndInvertsBetweenNodes()
         {
             double[] components = FTransformDouble.DirectFuzzyTransformation(new double[] { 0, 1, 2, 3, 4 }, 2);

@@ -72,6 +72,18 @@ namespace FIC.Tests
             Assert.Equal(0, quality.MaxError);
         }
 
+        private class RatioStatistics : CALVITRO.FIC.Lib.Basic.Classes.Statistics
+        {
+            public RatioStatistics() : base("ratio") { }
+            public float Ratio => 0.25f;
+        }
+
+        [Fact]
+        public void StatisticsPrintFloatPropertiesAsNumbers()
+        {
+            Assert.Contains("Ratio: " + 0.25.ToString("N7"), new RatioStatistics().ToInfoString());
+        }
+
         [Fact]
         public void CompressionsWriteTheComponentsAndGiveThemBack()
         {

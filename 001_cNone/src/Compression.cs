@@ -20,10 +20,12 @@ namespace cNone
             // only this payload.
             targetDataLength = sourceStream.Length;
             targetData = new byte[targetDataLength];
-            // Reads from the stream's current position, so the caller must position it at the
-            // start; a single Read may return fewer bytes than asked, and the return value is not
-            // checked.
-            sourceStream.Read(targetData, 0, (int)targetDataLength);
+            // Reads from the start, and again until every byte is in, as a single Read may return
+            // fewer bytes than asked.
+            sourceStream.Position = 0;
+            int read = 0, count;
+            while (read < targetDataLength && (count = sourceStream.Read(targetData, read, (int)targetDataLength - read)) > 0)
+                read += count;
         }
 
         public override string Author

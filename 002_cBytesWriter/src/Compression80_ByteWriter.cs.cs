@@ -14,7 +14,7 @@ namespace cBytesWriter
             StreamWriter writer = new StreamWriter(targetStream);
 
             // Each byte becomes four characters, so 7 is written as "007 " and 255 as "255 ".
-            for (int i = 0; i < sourceData.Length; i++)
+            for (int i = 0; i < sourceDataLength; i++)
                 writer.Write(sourceData[i].ToString("000 "));
 
             // The writer is flushed rather than disposed, because disposing it would also close

@@ -43,7 +43,7 @@ namespace cDeflate {
                 throw new Exception("Decompression failed - stored data length is out of range!");
             }
 
-            DeflateStream decompressionStream = new DeflateStream(sourceStream, CompressionMode.Decompress);
+            DeflateStream decompressionStream = new DeflateStream(sourceStream, CompressionMode.Decompress, true);
             
             targetDataLength = dataCountWAG;
             MemoryStream decompressedData = new MemoryStream();
@@ -56,6 +56,8 @@ namespace cDeflate {
                 decompressedData.Write(buffer, 0, read);
                 count += read;
             }
+            // Passing true above leaves the caller's stream open when this one is closed.
+            decompressionStream.Close();
             // Stream ended before the stored length was reached, e.g. 100 bytes stored but only 60
             // inflated.
             if (count != dataCountWAG) {

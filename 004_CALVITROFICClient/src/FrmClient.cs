@@ -83,7 +83,10 @@ namespace CALVITRO.FIC.Client {
             this.picTarget.Image = null;
 
             tbcTabs.SelectedIndex = 0;
+            Image previous = this.picSource.Image;
             this.picSource.Image = image;
+            if (previous != null)
+                previous.Dispose();
         }
 
         /// <summary>
@@ -131,12 +134,17 @@ namespace CALVITRO.FIC.Client {
             settings = (Settings)prgImplementation.SelectedObject;
             CompressionInfo cInfo = Compressions[tscCompression.SelectedIndex];
             compression = cInfo.GetInstance();
+            MemoryStream stream = new MemoryStream();
             try {
                 if (statsArray != null) {
                     components = impl.ImageToComponents(image, settings, out fStats);
                     statsArray[0] = fStats;
                 } else
                     components = impl.ImageToComponents(image, settings);
+                AddConsoleText("Final compression");
+                // Compress leaves the stream positioned after the data it wrote.
+                compression.Compress(components, components.Length, stream);
+                AddConsoleText("Compression finished.");
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "Error during process...", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 AddConsoleText(ex.ToString());
@@ -145,11 +153,6 @@ namespace CALVITRO.FIC.Client {
                 Application.UseWaitCursor = false;
                 return;
             }
-            MemoryStream stream = new MemoryStream();
-            AddConsoleText("Final compression");
-            // Compress leaves the stream positioned after the data it wrote.
-            compression.Compress(components, components.Length, stream);
-            AddConsoleText("Compression finished.");
             // The original size counts one unit per pixel. For example, 512 x 512 gives 262144. A
             // compressed stream of 65536 bytes then gives a ratio of 0.25, which the "0.0 %"
             // format prints as 25.0 %.
@@ -276,8 +279,7 @@ namespace CALVITRO.FIC.Client {
                 return;
             // The file is always saved as BMP, whatever extension the user types.
             sfdImage.FileName = openedImageName + ".bmp";
-            sfdImage.ShowDialog();
-            if (string.IsNullOrEmpty(sfdImage.FileName))
+            if (sfdImage.ShowDialog() != DialogResult.OK || string.IsNullOrEmpty(sfdImage.FileName))
                 return;
             string fileName = sfdImage.FileName;
             Image image = this.picTarget.Image;

@@ -45,6 +45,7 @@ namespace CALVITRO.FIC.Lib
                     output[newI++] = tmpColor.R;
                 }
             }
+            srcBmp.Dispose();
             return output;
         }
 
@@ -69,6 +70,7 @@ namespace CALVITRO.FIC.Lib
                     output[newI++] = tmpColor.R;
                 }
             }
+            srcBmp.Dispose();
             return output;
         }
 
@@ -163,6 +165,7 @@ namespace CALVITRO.FIC.Lib
                     newI++;
                 }
             }
+            srcBmp.Dispose();
             return output;
         }
 
@@ -193,6 +196,7 @@ namespace CALVITRO.FIC.Lib
                     newI++;
                 }
             }
+            srcBmp.Dispose();
             return output;
         }
 
@@ -299,6 +303,7 @@ namespace CALVITRO.FIC.Lib
                     i++;
                 }
             }
+            srcBmp.Dispose();
         }
 
         /// <summary>
@@ -416,6 +421,7 @@ namespace CALVITRO.FIC.Lib
                     i++;
                 }
             }
+            srcBmp.Dispose();
         }
 
         /// <summary>

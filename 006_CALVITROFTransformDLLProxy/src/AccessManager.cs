@@ -38,7 +38,7 @@ namespace CALVITRO.FTransformDLLProxy
 			// "C:\libs\".
 			if (!File.Exists(path + @"\" + fName))
 			{
-				foreach (string pathCandidate in paths)
+				foreach (string pathCandidate in paths ?? new string[0])
 				{
 					if (File.Exists(pathCandidate + fName))
 					{

@@ -148,7 +148,7 @@ namespace CALVITRO.FTransformDLLProxy
 			// Zero components wouldn't make sense, less than 2 is wrong since we don't use points per base here...
 			if (numberOfComponentsPerDimension < 2)
 			{
-				throw new ArgumentException("numberOfComponentsPerDimension", "Number of components per dimension must be >= 2!");
+				throw new ArgumentException("Number of components per dimension must be >= 2!", "numberOfComponentsPerDimension");
 			}
 			doubleTransformedArray = new double[numberOfComponents];
 
@@ -283,7 +283,7 @@ namespace CALVITRO.FTransformDLLProxy
 			double tempValue = Math.Sqrt(componentsArray.Length);
 			if (Math.Ceiling(tempValue) != tempValue)
 			{
-				throw new ArgumentException("componentArray", "Component array size must be a square power.");
+				throw new ArgumentException("Component array size must be a square power.", "componentsArray");
 			}
 			else
 			{

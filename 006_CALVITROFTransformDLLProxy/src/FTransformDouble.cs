@@ -109,7 +109,7 @@ namespace CALVITRO.FTransformDLLProxy
 			{
 				// This check comes after the Pow call, but Pow does not throw, so the order has no
 				// effect. Zero or negative input is rejected before any array is allocated.
-				throw new ArgumentException("numberOfComponentsPerDimension", "Number of components per dimension must be >= 1!");
+				throw new ArgumentException("Number of components per dimension must be >= 1!", "numberOfComponentsPerDimension");
 			}
 			else if (numberOfComponentsPerDimension == 1)
 			{
@@ -257,7 +257,7 @@ namespace CALVITRO.FTransformDLLProxy
 				double tempValue = Math.Sqrt(componentsArray.Length);
 				if (Math.Ceiling(tempValue) != tempValue)
 				{
-					throw new ArgumentException("componentArray", "Component array size must be a square power.");
+					throw new ArgumentException("Component array size must be a square power.", "componentsArray");
 				}
 				else
 				{

@@ -52,6 +52,7 @@ namespace iDaC
         protected override byte[] GetComponentsFromImage(Image image, bool calculateStatistics, out CALVITRO.FIC.Lib.Basic.Classes.ForwardStatistics stats)
         {
             List<byte> compOut = new List<byte>();
+            splitSizes.Clear();
            
             byte[] wholeData = null;
 

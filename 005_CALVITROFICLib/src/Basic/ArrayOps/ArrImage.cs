@@ -155,6 +155,7 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
                 }
             }
 
+            srcBmp.Dispose();
             retSrc = resultBmp;
             return retSrc;
         }

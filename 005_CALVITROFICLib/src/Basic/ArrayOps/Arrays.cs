@@ -285,11 +285,11 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
                 size += array.Length;
             }
 
-            // Add bytes for each length information
+            // Add bytes for the count and for each length information
+            size += /* 2 byte */ 2;
             if (includeLengthInfo)
             {
                 size += /* 3 bytes  */ 3 * arrayList.Length;
-                size += /* 2 byte */ 2;
             }
 
             // Create array with appropriate size
@@ -297,7 +297,7 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
             
             // Fill up created array
             int position = 0;
-                // The count is always written, whether or not its 2 bytes were reserved above.
+                // The count is always written, into the 2 bytes reserved above.
                 ArrConverter.IntTo2ByteArray(ref result, ref position, arrayList.Length);
 
                 if (includeLengthInfo)

@@ -58,11 +58,10 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
             foreach (PropertyInfo info in propInfs)
             {
                 propVal = type.InvokeMember(info.Name, BindingFlags.GetProperty, null, this, null);
-                // A boxed float cannot be unboxed straight to double, so a float property would
-                // make the cast below throw; only double values take this path safely.
+                // A boxed float cannot be unboxed straight to double, so it is converted instead.
                 if ((propVal is double) || (propVal is float))
                 {
-                    output.AppendLine(info.Name + ": "  + ((double)propVal).ToString(STATNUMBER_FORMAT));
+                    output.AppendLine(info.Name + ": "  + Convert.ToDouble(propVal).ToString(STATNUMBER_FORMAT));
                     continue;
                 }
                 // A property that returns null would make this line throw.
