@@ -262,10 +262,10 @@ namespace CALVITRO.FIC.Client {
         /// Information from implementation is printed in process.
         /// </summary>
         /// <param name="info">Information from implementation.</param>
-        /// <param name="intendLevel"></param>
-        void impl_Progress(string info, int intendLevel, out bool cancel) {
+        /// <param name="indentLevel"></param>
+        void impl_Progress(string info, int indentLevel, out bool cancel) {
             // The cancel flag is always false, so progress reports never stop the implementation.
-            AddConsoleText(info, intendLevel);
+            AddConsoleText(info, indentLevel);
             cancel = false;
         }
 
@@ -317,14 +317,14 @@ namespace CALVITRO.FIC.Client {
         }
 
         /// <summary>
-        /// Adds line to console with intend.
+        /// Adds line to console with indent.
         /// </summary>
         /// <param name="text">text to add</param>
-        /// <param name="intendLevel">Intend amount.</param>
-        private void AddConsoleText(string text, int intendLevel) {
+        /// <param name="indentLevel">Indent amount.</param>
+        private void AddConsoleText(string text, int indentLevel) {
             // Adds one tab per level. For example, level 2 gives two leading tabs. Zero or a
             // negative level adds none.
-            for (int i = 0; i < intendLevel; i++) {
+            for (int i = 0; i < indentLevel; i++) {
                 text = "\t" + text;
             }
             AddConsoleText(text);
@@ -455,10 +455,10 @@ namespace CALVITRO.FIC.Client {
         /// </summary>
         private void ReLoadCompressions() {
             tscCompression.Items.Clear();
-            string implementationsPath = Path.Combine(Application.StartupPath, "Compressions");
+            string compressionsPath = Path.Combine(Application.StartupPath, "Compressions");
             StringList report = new StringList();
             report.Add("Reading compression algorithms");
-            Compressions = Importer.LoadCompressionsFromPath(implementationsPath, true, ref report, false);
+            Compressions = Importer.LoadCompressionsFromPath(compressionsPath, true, ref report, false);
             // Sorted for the same reason as the implementations, because btnApply_Click indexes
             // Compressions with the combo index.
             Compressions.Sort();

@@ -49,29 +49,29 @@ namespace CALVITRO.FIC.Implementations.iBasic
             var ColorImage = !Settings.IsGrayscale;
             if (ColorImage)
             {
-                OnProgress("Image to array", eIntendLevel.Level1);
+                OnProgress("Image to array", eIndentLevel.Level1);
                 img = ImageToArrayProcessor.GetByteArrayFromColorImage(image);
-                OnProgress("Forward fuzzy transformation", eIntendLevel.Level1);
+                OnProgress("Forward fuzzy transformation", eIndentLevel.Level1);
                 result = ArrFT.ByteArrayToFT(img, PPB);
             }
             else
             {
-                OnProgress("Image to array", eIntendLevel.Level1);
+                OnProgress("Image to array", eIndentLevel.Level1);
                 img = ImageToArrayProcessor.GetByteArrayFromGrayscaledImage(image);
-                OnProgress("Forward fuzzy transformation", eIntendLevel.Level1);
+                OnProgress("Forward fuzzy transformation", eIndentLevel.Level1);
                 result = ArrFT.ByteArrayToFT(img, PPB);
             }
             SaveResult(img, "ImageArray");
             SaveResult(result, "Components");
 
-            OnProgress("Storing settings", eIntendLevel.Level1);
+            OnProgress("Storing settings", eIndentLevel.Level1);
             // Settings are appended after the transformed data so the inverse can read
             // PointsPerBase and IsGrayscale before reversing the transform.
             PushSettingsToArray(ref result);
 
             PushImageSizeToArray(image.Width, image.Height, ref result);
 
-            OnProgress("Done", eIntendLevel.Level1);
+            OnProgress("Done", eIndentLevel.Level1);
 
             if (calculateStatistics)
             {
@@ -105,11 +105,11 @@ namespace CALVITRO.FIC.Implementations.iBasic
                 lengthOfArray = GetDataLength(width, height, 3);
                 data = new byte[lengthOfArray];
 
-                OnProgress("Inverse fuzzy transformation", eIntendLevel.Level1);
+                OnProgress("Inverse fuzzy transformation", eIndentLevel.Level1);
                 // The expected output length is passed explicitly because the transformed array
                 // does not record how many source values it covered.
                 data = ArrFT.IFTToByteArray(components, Settings.PointsPerBase, 0, lengthOfArray);
-                OnProgress("Array to image", eIntendLevel.Level1);
+                OnProgress("Array to image", eIndentLevel.Level1);
                 image = ImageToArrayProcessor.GetImageFromByteArrayColorImage(data, width, height);
             }
             else
@@ -117,13 +117,13 @@ namespace CALVITRO.FIC.Implementations.iBasic
                 lengthOfArray = GetDataLength(width, height, 1);
                 data = new byte[lengthOfArray];
 
-                OnProgress("Inverse fuzzy transformation", eIntendLevel.Level1);
+                OnProgress("Inverse fuzzy transformation", eIndentLevel.Level1);
                 data = ArrFT.IFTToByteArray(components, Settings.PointsPerBase, 0, lengthOfArray);
-                OnProgress("Array to image", eIntendLevel.Level1);
+                OnProgress("Array to image", eIndentLevel.Level1);
                 image = ImageToArrayProcessor.GetImageFromByteArrayGrayscaledImage(data, width, height);
             }
 
-            OnProgress("Done", eIntendLevel.Level1);
+            OnProgress("Done", eIndentLevel.Level1);
 
             if (calculateStatistics)
             {

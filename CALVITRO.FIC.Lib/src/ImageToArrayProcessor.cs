@@ -211,7 +211,7 @@ namespace CALVITRO.FIC.Lib
         {
             Color newColor;
             int newI = 0;
-            int totalLength = width * height;
+            int length = width * height;
             int r, g, b;
             Bitmap output = new Bitmap(width, height);
 
@@ -222,8 +222,8 @@ namespace CALVITRO.FIC.Lib
                     r = (int)source[newI];
                     // The source must hold 3*width*height values in the planar layout described
                     // above.
-                    g = (int)source[newI + totalLength];
-                    b = (int)source[newI + 2 * totalLength];
+                    g = (int)source[newI + length];
+                    b = (int)source[newI + 2 * length];
 
                     if (r > 255) r = 255;
                     if (r < 0) r = 0;
@@ -252,7 +252,7 @@ namespace CALVITRO.FIC.Lib
         {
             Color newColor;
             int newI = 0;
-            int totalLength = width * height;
+            int length = width * height;
             int r, g, b;
             Bitmap output = new Bitmap(width, height);
 
@@ -261,8 +261,8 @@ namespace CALVITRO.FIC.Lib
                 for (int j = 0; j < width; j++)
                 {
                     r = source[newI];
-                    g = source[newI + totalLength];
-                    b = source[newI + 2 * totalLength];
+                    g = source[newI + length];
+                    b = source[newI + 2 * length];
 
                     newColor = Color.FromArgb(r, g, b);
                     output.SetPixel(j, i, newColor);

@@ -6,7 +6,7 @@ namespace cBytesWriter
 {
     public class Compression : CALVITRO.FIC.Lib.Basic.Compression.Compression
     {
-        #region IBaseCompression Members
+        #region Compression Members
 
         public override void Compress(byte[] sourceData, long sourceDataLength, Stream targetStream)
         {

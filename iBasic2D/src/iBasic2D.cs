@@ -67,7 +67,7 @@ namespace iBasic2D
             int width = image.Width;
             int height = image.Height;
 
-            OnProgress("Starting", eIntendLevel.Constant);
+            OnProgress("Starting", eIndentLevel.Constant);
 
             if (isColor)
             {
@@ -79,17 +79,17 @@ namespace iBasic2D
                 byte[] g = null;
                 byte[] b = null;
 
-                OnProgress("Image to array...", eIntendLevel.Constant);
+                OnProgress("Image to array...", eIndentLevel.Constant);
                 ImageToArrayProcessor.GetRGBArraysFromColorImage(image, ref r, ref g, ref b);
                 
-                OnProgress("Forward fuzzy transformation (R)...", eIntendLevel.Constant);
+                OnProgress("Forward fuzzy transformation (R)...", eIndentLevel.Constant);
                 chanelR = ByteArrayToFT(r, height,width, PointsPerBase);
 
-                OnProgress("Forward fuzzy transformation (G)...", eIntendLevel.Constant);
+                OnProgress("Forward fuzzy transformation (G)...", eIndentLevel.Constant);
                 chanelG = ByteArrayToFT(g, height, width, PointsPerBase);
 
 
-                OnProgress("Forward fuzzy transformation (B)...", eIntendLevel.Constant);
+                OnProgress("Forward fuzzy transformation (B)...", eIndentLevel.Constant);
                 chanelB = ByteArrayToFT(b, height, width, PointsPerBase);
                 SaveResult(r, "R_ImageArray");
                 SaveResult(chanelR, "R_Components");
@@ -106,23 +106,23 @@ namespace iBasic2D
             else
             {
                 
-                OnProgress("Image to array...", eIntendLevel.Constant);
+                OnProgress("Image to array...", eIndentLevel.Constant);
                 singleByte = ImageToArrayProcessor.GetByteArrayFromGrayscaledImage(image);
 
 
-                OnProgress("Forward fuzzy transformation...", eIntendLevel.Constant);
+                OnProgress("Forward fuzzy transformation...", eIndentLevel.Constant);
                 rgbBytes = ByteArrayToFT(singleByte,height, width ,PointsPerBase);
                 SaveResult(singleByte, "ImageArray");
                 SaveResult(rgbBytes, "Components");
 
             }
             
-            OnProgress("Storing settings", eIntendLevel.Constant);
+            OnProgress("Storing settings", eIndentLevel.Constant);
             
             PushSettingsToArray(ref rgbBytes);
             PushImageSizeToArray(image.Width, image.Height, ref rgbBytes);
 
-            OnProgress("Done", eIntendLevel.Constant);
+            OnProgress("Done", eIndentLevel.Constant);
 
             if (calculateStats)
             {
@@ -142,7 +142,7 @@ namespace iBasic2D
             byte[] processedComponents;
             System.Drawing.Image outputImage = null;
           
-            OnProgress("Restoring settings", eIntendLevel.Constant);
+            OnProgress("Restoring settings", eIndentLevel.Constant);
 
             int width = 0;
             int height = 0;
@@ -156,7 +156,7 @@ namespace iBasic2D
             
             bool isColor = !Settings.IsGrayscale;
 
-            OnProgress("Analysing components", eIntendLevel.Constant);
+            OnProgress("Analysing components", eIndentLevel.Constant);
 
             if (isColor)
             {
@@ -175,16 +175,16 @@ namespace iBasic2D
                         Array.Copy(components, componentLength, chanelG, 0, componentLength);
                         Array.Copy(components, 2 * componentLength, chanelB, 0, componentLength);
                         
-                        OnProgress("Inverse fuzzy transformation (R)...", eIntendLevel.Constant);
+                        OnProgress("Inverse fuzzy transformation (R)...", eIndentLevel.Constant);
                         r = IFTToByteArray(chanelR, imageArrayLength, Settings.PointsPerBase, height, width);
 
-                        OnProgress("Inverse fuzzy transformation (G)...", eIntendLevel.Constant);
+                        OnProgress("Inverse fuzzy transformation (G)...", eIndentLevel.Constant);
                         g = IFTToByteArray(chanelG, imageArrayLength, Settings.PointsPerBase, height, width);
 
-                        OnProgress("Inverse fuzzy transformation (B)...", eIntendLevel.Constant);
+                        OnProgress("Inverse fuzzy transformation (B)...", eIndentLevel.Constant);
                         b = IFTToByteArray(chanelB, imageArrayLength, Settings.PointsPerBase, height, width);
 
-                        OnProgress("Array to image...", eIntendLevel.Constant);
+                        OnProgress("Array to image...", eIndentLevel.Constant);
                         outputImage = ImageToArrayProcessor.GetImageFromRGBArrays(r, g, b, width, height);
             }
                 else
@@ -192,14 +192,14 @@ namespace iBasic2D
                 imageArraySize = width * height;
                 byte[] singleArray = new byte[imageArraySize];
 
-                OnProgress("Inverse fuzzy transformation...", eIntendLevel.Constant);
+                OnProgress("Inverse fuzzy transformation...", eIndentLevel.Constant);
                 singleArray = IFTToByteArray(components, imageArraySize, Settings.PointsPerBase, height, width);
 
-                OnProgress("Array to image...", eIntendLevel.Constant);
+                OnProgress("Array to image...", eIndentLevel.Constant);
                 outputImage = ImageToArrayProcessor.GetImageFromByteArrayGrayscaledImage(singleArray, width, height);
             }
 
-            OnProgress("Done...", eIntendLevel.Constant);
+            OnProgress("Done...", eIndentLevel.Constant);
             OnProgress("");
 
             if (calculateStats)

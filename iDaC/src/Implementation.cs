@@ -98,7 +98,7 @@ namespace iDaC
             PushSettingsToArray(ref wholeData);
             PushImageSizeToArray(image.Width, image.Height, ref wholeData);
 
-            OnProgress("Done", eIntendLevel.Inner);
+            OnProgress("Done", eIndentLevel.Inner);
             if (calculateStatistics)
             {
                 ForwardStatistics fStats = new ForwardStatistics(Name, leafStats);
@@ -122,7 +122,7 @@ namespace iDaC
 
             Image returnImage = null;
 
-            OnProgress("Restoring components", eIntendLevel.Inner);
+            OnProgress("Restoring components", eIndentLevel.Inner);
 
             // Size is checked before any use; toLength uses checked so a huge width times height
             // throws instead of wrapping.
@@ -154,14 +154,14 @@ namespace iDaC
                 returnImage = ImageToArrayProcessor.GetImageFromRGBArrays(aArray, bArray, cArray, width, height);
 
 
-            OnProgress("Done", eIntendLevel.Inner);
+            OnProgress("Done", eIndentLevel.Inner);
             if (calculateStatistics)
             {
                 stats = new InverseStatistics(Name);
             }
             else
                 stats = null;
-            OnProgress("Done", eIntendLevel.Inner);
+            OnProgress("Done", eIndentLevel.Inner);
             return returnImage;
         }
 

@@ -34,7 +34,7 @@ namespace iDifferentPPB
 
             int ppb = 0;
 
-            byte[] RGBpart = null;
+            byte[] Rpart = null;
             byte[] Gpart = null;
             byte[] Bpart = null;
 
@@ -42,7 +42,7 @@ namespace iDifferentPPB
             byte[] g = null;
             byte[] b = null;
 
-            OnProgress("Image to array", eIntendLevel.Component);
+            OnProgress("Image to array", eIndentLevel.Component);
             if (this.Settings.UseYUV)
             {
                 // r, g and b receive Y, Cb and Cr here, so the R/G/B names only hold when UseYUV
@@ -54,25 +54,25 @@ namespace iDifferentPPB
                 ImageToArrayProcessor.GetRGBArraysFromColorImage(image, ref r, ref g, ref b);
             }
 
-            OnProgress("Forward fuzzy transformation (R/Y)", eIntendLevel.Component);
+            OnProgress("Forward fuzzy transformation (R/Y)", eIndentLevel.Component);
             ppb = Settings.Rppb;
             // Each channel uses its own density, so the three parts usually differ in length.
-            RGBpart = ArrFT.ByteArrayToFT(r, ppb);
+            Rpart = ArrFT.ByteArrayToFT(r, ppb);
 
-            OnProgress("Forward fuzzy transformation (G/U)", eIntendLevel.Component);
+            OnProgress("Forward fuzzy transformation (G/U)", eIndentLevel.Component);
             ppb = Settings.Gppb;
             Gpart = ArrFT.ByteArrayToFT(g, ppb);
 
-            OnProgress("Forward fuzzy transformation (B/V)", eIntendLevel.Component);
+            OnProgress("Forward fuzzy transformation (B/V)", eIndentLevel.Component);
             ppb = Settings.Bppb;
             Bpart = ArrFT.ByteArrayToFT(b, ppb);
 
-            OnProgress("Joining final result", eIntendLevel.Component);
+            OnProgress("Joining final result", eIndentLevel.Component);
             // Channel order R/Y, G/U, B/V must match the indices read back by SplitArrays on the
             // inverse side.
-            ArrOperator.JoinArrays(ref retVal, true, new Array[] { RGBpart, Gpart, Bpart });
+            ArrOperator.JoinArrays(ref retVal, true, new Array[] { Rpart, Gpart, Bpart });
 
-            OnProgress("Done", eIntendLevel.Component);
+            OnProgress("Done", eIndentLevel.Component);
             // Settings go on before the image size; the inverse side pops the size first, then the
             // settings.
             PushSettingsToArray(ref retVal);
@@ -83,7 +83,7 @@ namespace iDifferentPPB
                 ForwardStatistics FStats = new ForwardStatistics(Name);
                 // Counts are the transformed byte lengths before joining, settings and size
                 // headers are added.
-                FStats.RorYComponentCount = RGBpart.Length;
+                FStats.RorYComponentCount = Rpart.Length;
                 FStats.GorUComponentCount = Gpart.Length;
                 FStats.BorVComponentCount = Bpart.Length;
                 stats = FStats;
@@ -118,11 +118,11 @@ namespace iDifferentPPB
             // channel.
             int pixels_count = image_x_size * image_y_size;
 
-            OnProgress("Restoring components", eIntendLevel.Component);
+            OnProgress("Restoring components", eIndentLevel.Component);
 
             byte[][] Splited = ArrOperator.SplitArrays(components);
 
-            byte[] RGBpart = Splited[0];
+            byte[] Rpart = Splited[0];
             byte[] Gpart = Splited[1];
             byte[] Bpart = Splited[2];
 
@@ -130,21 +130,21 @@ namespace iDifferentPPB
             byte[] g = null;
             byte[] b = null;
 
-            OnProgress("Inverse fuzzy transformation (R/Y)", eIntendLevel.Component);
+            OnProgress("Inverse fuzzy transformation (R/Y)", eIndentLevel.Component);
             ppb = Settings.Rppb;
             // Each inverse call must use the same ppb as its forward call, which the restored
             // settings supply.
-            r = ArrFT.IFTToByteArray(RGBpart, ppb, 0, pixels_count);
+            r = ArrFT.IFTToByteArray(Rpart, ppb, 0, pixels_count);
 
-            OnProgress("Inverse fuzzy transformation (G/U)", eIntendLevel.Component);
+            OnProgress("Inverse fuzzy transformation (G/U)", eIndentLevel.Component);
             ppb = Settings.Gppb;
             g = ArrFT.IFTToByteArray(Gpart, ppb, 0, pixels_count);
 
-            OnProgress("Inverse fuzzy transformation (B/V)", eIntendLevel.Component);
+            OnProgress("Inverse fuzzy transformation (B/V)", eIndentLevel.Component);
             ppb = Settings.Bppb;
             b = ArrFT.IFTToByteArray(Bpart, ppb, 0, pixels_count);
 
-            OnProgress("Array to image", eIntendLevel.Component);
+            OnProgress("Array to image", eIndentLevel.Component);
             // The colour space comes from the restored flag, matching the conversion used when
             // encoding.
             if (this.Settings.UseYUV)
@@ -167,7 +167,7 @@ namespace iDifferentPPB
                 stats = null;
             }
 
-            OnProgress("Done", eIntendLevel.Component);
+            OnProgress("Done", eIndentLevel.Component);
             return RetVal;
         }
 

@@ -48,7 +48,7 @@ namespace iSimilarBlock
 
         protected override byte[] GetComponentsFromImage(Image image, bool calculateStatistics, out CALVITRO.FIC.Lib.Basic.Classes.ForwardStatistics stats)
         {
-            this.OnProgress("Image to array", Implementation.eIntendLevel.Child);
+            this.OnProgress("Image to array", Implementation.eIndentLevel.Child);
             byte[] result = null;
 
             byte[] YArray = null;
@@ -61,12 +61,12 @@ namespace iSimilarBlock
             ImageToArrayProcessor.GetYCbCrArraysFromColorImage(image, ref YArray, ref CbArray, ref CrArray);
             byte[] tempArray = null;
             
-            this.OnProgress("Analysing Y part", Implementation.eIntendLevel.Child);
+            this.OnProgress("Analysing Y part", Implementation.eIndentLevel.Child);
             tempArray = GetComponentsFromPart(YArray, Settings.PointsPerBase, out blockCount);
             YArray = tempArray;
             blockCounts[0] = blockCount;
 
-            this.OnProgress("Analysing Cr part", Implementation.eIntendLevel.Child);
+            this.OnProgress("Analysing Cr part", Implementation.eIndentLevel.Child);
             // The chroma channels use PointsPerBase multiplied by the divider, not divided; with
             // the defaults 4 * 4 = 16. The inverse path must use the same product or the rebuilt
             // chroma will not match.
@@ -74,7 +74,7 @@ namespace iSimilarBlock
             CrArray = tempArray;
             blockCounts[1] = blockCount;
 
-            this.OnProgress("Analysing Cb part", Implementation.eIntendLevel.Child); 
+            this.OnProgress("Analysing Cb part", Implementation.eIndentLevel.Child); 
             tempArray = GetComponentsFromPart(CbArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)), out blockCount);
             CbArray = tempArray;
             blockCounts[2] = blockCount;
@@ -85,7 +85,7 @@ namespace iSimilarBlock
             ArrOperator.JoinArrays(ref result, true, YArray, CrArray, CbArray);
             base.PushSettingsToArray(ref result);
             base.PushImageSizeToArray((int)image.Width, (int)image.Height, ref result);
-            this.OnProgress("Done", Implementation.eIntendLevel.Child);
+            this.OnProgress("Done", Implementation.eIndentLevel.Child);
 
             if (calculateStatistics)
             {
@@ -117,7 +117,7 @@ namespace iSimilarBlock
             byte[] CbArray = null;
             byte[] tempArray = null;
 
-            this.OnProgress("Restoring components", Implementation.eIntendLevel.Child); 
+            this.OnProgress("Restoring components", Implementation.eIndentLevel.Child); 
 
             // Order is Y, Cr, Cb, matching the join order on encode; the image builder then takes
             // Cb before Cr.
@@ -135,7 +135,7 @@ namespace iSimilarBlock
             tempArray = GetPartFromComponents(CbArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)));
             CbArray = tempArray;
 
-            this.OnProgress("Array to image", Implementation.eIntendLevel.Child);
+            this.OnProgress("Array to image", Implementation.eIndentLevel.Child);
 
             image = ImageToArrayProcessor.GetImageFromYCbCrArrays(YArray, CbArray, CrArray, imgWidth, imgHeight);
 
@@ -148,7 +148,7 @@ namespace iSimilarBlock
                 stats = null;
             }
 
-            this.OnProgress("Done", Implementation.eIntendLevel.Child); 
+            this.OnProgress("Done", Implementation.eIndentLevel.Child); 
 
             return image;
         }
@@ -165,48 +165,48 @@ namespace iSimilarBlock
             byte[] tempArray;
             // Integer halving: the default cut value of 20 gives a tolerance of 10, and a cut
             // value of 1 gives 0, so any change starts a new run.
-            byte minVal = (byte)(this.Settings.MinimalCutValue / 2);
-            int prum = 0;
-            int sumu = 0;
+            byte tolerance = (byte)(this.Settings.MinimalCutValue / 2);
+            int runCount = 0;
+            int runSum = 0;
             int avg;
-            int myJ = 0;
+            int runStart = 0;
             int len;
             for (int i = 0; i < part.Length; i++)
             {
-                // At the start prum is 0, so the first value is compared with itself and never
+                // At the start runCount is 0, so the first value is compared with itself and never
                 // starts a run.
-                if (prum == 0) avg = part[i];
-                else avg = sumu / prum;
+                if (runCount == 0) avg = part[i];
+                else avg = runSum / runCount;
 
                 // The last value is always added to the open run, even if it differs by more than
                 // the tolerance, so the final run is never empty.
                 if (i == part.Length - 1) // end of array
                 {
-                    len = i - myJ + 1;
+                    len = i - runStart + 1;
                     tempArray = new byte[len];
-                    Array.Copy(part, myJ, tempArray, 0, len);
+                    Array.Copy(part, runStart, tempArray, 0, len);
                     List<byte> txList = new List<byte>();
                     txList.AddRange(tempArray);
                     partitions.Add(txList);
                 }
-                else if (Math.Abs(avg - part[i]) > minVal) // new partition available
+                else if (Math.Abs(avg - part[i]) > tolerance) // new partition available
                 {
                     // The current value is not part of the closed run; it starts the next one,
                     // with the sum and count reset to it.
-                    len = i - myJ;
+                    len = i - runStart;
                     tempArray = new byte[len];
-                    Array.Copy(part, myJ, tempArray, 0, len);
+                    Array.Copy(part, runStart, tempArray, 0, len);
                     List<byte> txList = new List<byte>();
                     txList.AddRange(tempArray);
                     partitions.Add(txList);
-                    prum = 1;
-                    sumu = part[i];
-                    myJ = i;
+                    runCount = 1;
+                    runSum = part[i];
+                    runStart = i;
                 }
                 else
                 {
-                    sumu += part[i];
-                    prum++;
+                    runSum += part[i];
+                    runCount++;
                 }
             }
 

@@ -17,7 +17,7 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
         /// <summary>
         /// A subscriber sets cancel to true to request that the running conversion stop.
         /// </summary>
-        public delegate void ProgressDelegate(string info, int intendLevel, out bool cancel);
+        public delegate void ProgressDelegate(string info, int indentLevel, out bool cancel);
 
         public abstract string Author { get; }
         public abstract string Name { get; }
@@ -32,18 +32,18 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
             get { return _IsCanceled; }
             private set { _IsCanceled = value; }
         }
-        protected enum eIntendLevel
+        protected enum eIndentLevel
         { None, Info, Details, Debug, Level1 = Info, Constant = Info, Component = Info, Inner = Details, Child = Details }
 
-        protected void OnProgress(String info, eIntendLevel intendLevel) { OnProgress(info, (int)intendLevel); }
+        protected void OnProgress(String info, eIndentLevel indentLevel) { OnProgress(info, (int)indentLevel); }
         /// <summary>
         /// The handler writes straight into _IsCanceled. With no subscriber the flag keeps its last
         /// value.
         /// </summary>
-        protected void OnProgress(String info, int intendLevel)
+        protected void OnProgress(String info, int indentLevel)
         {
             if (Progress != null)
-                Progress(info, intendLevel, out _IsCanceled);
+                Progress(info, indentLevel, out _IsCanceled);
         }
         protected void OnProgress(String info) { OnProgress(info, 0); }
 

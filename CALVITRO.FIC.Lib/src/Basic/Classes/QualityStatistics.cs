@@ -118,22 +118,22 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
             CalculatePNSR(this.RMSE, this.RMSETrimmed, out _PNSR, out _PNSRTrimmed);
 
         }
-        private static void CalculateRMSE(Double[] source, Double[] target, out Double rmse, out Double rsmeTrimmed)
+        private static void CalculateRMSE(Double[] source, Double[] target, out Double rmse, out Double rmseTrimmed)
         {
             Double rmseTotal = 0;
-            Double rsmeTotalTrimmed = 0;
+            Double rmseTotalTrimmed = 0;
             for (Int32 i = 0; i < source.Length; i++)
             {
                 // The trimmed sum uses the same squared difference, limited to the interior
                 // indices.
                 rmseTotal += Math.Pow((source[i] - target[i]), 2);
                 if (i > 0 && i < source.Length - 1)
-                    rsmeTotalTrimmed += Math.Pow((source[i] - target[i]), 2);
+                    rmseTotalTrimmed += Math.Pow((source[i] - target[i]), 2);
             }
             rmseTotal /= source.Length;
-            rsmeTotalTrimmed /= (source.Length - 2);
+            rmseTotalTrimmed /= (source.Length - 2);
             rmse = Math.Sqrt(rmseTotal);
-            rsmeTrimmed = Math.Sqrt(rsmeTotalTrimmed);
+            rmseTrimmed = Math.Sqrt(rmseTotalTrimmed);
         }
         private static void CalculatePNSR(Double[] source, Double[] target, out Double pnsr, out Double pnsrTrimmed)
         {
