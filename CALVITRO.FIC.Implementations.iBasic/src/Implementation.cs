@@ -103,7 +103,6 @@ namespace CALVITRO.FIC.Implementations.iBasic
                 // A colour image takes three bytes per pixel, so a 10 x 10 picture needs 300
                 // values; a greyscale one needs 100.
                 lengthOfArray = GetDataLength(width, height, 3);
-                data = new byte[lengthOfArray];
 
                 OnProgress("Inverse fuzzy transformation", eIndentLevel.Level1);
                 // The expected output length is passed explicitly because the transformed array
@@ -115,7 +114,6 @@ namespace CALVITRO.FIC.Implementations.iBasic
             else
             {
                 lengthOfArray = GetDataLength(width, height, 1);
-                data = new byte[lengthOfArray];
 
                 OnProgress("Inverse fuzzy transformation", eIndentLevel.Level1);
                 data = ArrFT.IFTToByteArray(components, Settings.PointsPerBase, 0, lengthOfArray);

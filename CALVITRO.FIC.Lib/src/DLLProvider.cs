@@ -83,7 +83,7 @@ namespace CALVITRO.FIC.Lib
             double[] tmpData = new double[dataArray.Length];
             for (int i = 0; i < dataArray.Length; i++)
             {
-                tmpData[i] = (double)dataArray[i];
+                tmpData[i] = dataArray[i];
             }
             double[] tmpComps = DirectFuzzyTransformation2DByNumberOfComponents(tmpData, rows, columns, numberOfComponentsPerDimension);
 
@@ -126,11 +126,8 @@ namespace CALVITRO.FIC.Lib
             int arrayLength = toValue - fromValue;
             if (arrayLength <= 0) throw new ArgumentException("toValue must be greater than fromValue");
 
-            byte[] approxsArray = new byte[arrayLength];
-
-            // The native result replaces the preallocated array, so the native call alone decides
-            // the returned length.
-            approxsArray = FTransformDLLProxy.FTransformByte.InverseFuzzyTransformation(componentsArray, pointsPerBase, fromValue, toValue);
+            // The native call alone decides the returned length.
+            byte[] approxsArray = FTransformDLLProxy.FTransformByte.InverseFuzzyTransformation(componentsArray, pointsPerBase, fromValue, toValue);
             return approxsArray;
         }
 
@@ -142,9 +139,7 @@ namespace CALVITRO.FIC.Lib
         /// <returns>byte array of approximates</returns>
         public static byte[] InverseFuzzyTransformation2D(byte[] componentsArray, int resultImageArraySize, int rows, int columns, int pointsPerBase)
         {
-            byte[] approxsArray = new byte[resultImageArraySize];
-            // The native call likewise replaces the preallocated buffer here.
-            approxsArray = FTransformDLLProxy.FTransformByte.InverseFuzzyTransformation2DByPointsPerBase(componentsArray, resultImageArraySize, rows, columns, pointsPerBase);
+            byte[] approxsArray = FTransformDLLProxy.FTransformByte.InverseFuzzyTransformation2DByPointsPerBase(componentsArray, resultImageArraySize, rows, columns, pointsPerBase);
             return approxsArray;
         }
 
@@ -153,18 +148,15 @@ namespace CALVITRO.FIC.Lib
         /// </summary>
         public static byte[] InverseFuzzyTransformation2DByNumberOfComponents(byte[] componentsArray, int rows, int columns)
         {
-            // rows * columns is computed without overflow checking.
-            int resultImageArraySize = rows * columns;
             byte[] approxsArray;
-            double[] finalResult = new double[resultImageArraySize];
 
             double[] tmpComps = new double[componentsArray.Length];
             for (int i = 0; i < componentsArray.Length; i++)
             {
-                tmpComps[i] = (double)componentsArray[i];
+                tmpComps[i] = componentsArray[i];
             }
 
-            finalResult = InverseFuzzyTransformation2DByNumberOfComponents(tmpComps, rows, columns);
+            double[] finalResult = InverseFuzzyTransformation2DByNumberOfComponents(tmpComps, rows, columns);
 
             approxsArray = new byte[finalResult.Length];
             for (int i = 0; i < finalResult.Length; i++)
@@ -210,9 +202,7 @@ namespace CALVITRO.FIC.Lib
         /// <returns>number of components achieved</returns>
         public static int ImageFTFilter(byte[] dataArray, int rows, int cols, int pointsPerBase)
         {
-            int numberOfComponentsAchieved = 0;
-            numberOfComponentsAchieved = FTransformDLLProxy.FTransformByte.ImageFTFilter(dataArray, rows, cols, pointsPerBase);
-            return numberOfComponentsAchieved;
+            return FTransformDLLProxy.FTransformByte.ImageFTFilter(dataArray, rows, cols, pointsPerBase);
         }
 
         /// <summary>
@@ -223,9 +213,7 @@ namespace CALVITRO.FIC.Lib
         /// <returns>expected number of components</returns>
         public static int CountNumberOfComponents(int dataArraySize, int pointsPerBase)
         {
-            int numberOfComponentsAchieved = 0;
-            numberOfComponentsAchieved = FTransformByte.CountNumberOfComponents(dataArraySize, pointsPerBase);
-            return numberOfComponentsAchieved;            
+            return FTransformByte.CountNumberOfComponents(dataArraySize, pointsPerBase);
         }
 
         /// <summary>
@@ -237,9 +225,7 @@ namespace CALVITRO.FIC.Lib
         /// <returns>expected number of components</returns>
         public static int CountNumberOfComponents2D(int rows, int cols, int pointsPerBase)
         {
-            int numberOfComponentsAchieved = 0;
-            numberOfComponentsAchieved = FTransformByte.CountNumberOfComponents2D(rows, cols, pointsPerBase);
-            return numberOfComponentsAchieved;
+            return FTransformByte.CountNumberOfComponents2D(rows, cols, pointsPerBase);
         }
 
         private static void MakeDLLAccessible()

@@ -8,14 +8,13 @@ namespace CALVITRO.FTransformDLLProxy
 	public class AccessManager
 	{
 		/// <summary>
-		/// This must match Proxy.DLLFILENAME, because DllImport loads the library by that name from
-		/// the process search path, which includes PATH.
+		/// The name DllImport loads the library by from the process search path, which includes PATH.
 		/// </summary>
 		public static string DllFileName
 		{
 			get
 			{
-				return "f_transform.dll";
+				return Proxy.DLLFILENAME;
 			}
 		}
 

@@ -363,10 +363,7 @@ namespace CALVITRO.FTransformDLLProxy
 		/// <returns>Size of the component F-transformed data byte array</returns>
 		public static int CountNumberOfComponents(int dataArraySize, int pointsPerBase)
 		{
-			int numberOfComponents = 0;
-			numberOfComponents = Proxy._computeNumberOfComponents(dataArraySize, pointsPerBase);
-
-			return numberOfComponents;
+			return Proxy._computeNumberOfComponents(dataArraySize, pointsPerBase);
 		}
 
 		/// <summary>

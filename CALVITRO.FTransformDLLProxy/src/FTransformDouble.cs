@@ -189,11 +189,9 @@ namespace CALVITRO.FTransformDLLProxy
 		/// <returns>Transformed back data point</returns>
 		public static double InverseFuzzyTransformation(double[] componentsArray, int pointsPerBase, int value)
 		{
-			double inverseTransformedData = 0;
 			// This native function returns the value directly and has no status code, so no error
 			// check is possible here. An empty componentsArray throws at the ref to element 0.
-			inverseTransformedData = Proxy._inverseFTransform(ref componentsArray[0], componentsArray.Length, pointsPerBase, value);
-			return inverseTransformedData;
+			return Proxy._inverseFTransform(ref componentsArray[0], componentsArray.Length, pointsPerBase, value);
 		}
 
 		/// <summary>
@@ -311,12 +309,9 @@ namespace CALVITRO.FTransformDLLProxy
 		/// <returns>Size of the component F-transformed data array</returns>
 		public static int CountNumberOfComponents(int dataArraySize, int pointsPerBase)
 		{
-			int numberOfComponents = 0;
 			// The count comes from the native library so that managed buffers match exactly what
 			// the native transform expects.
-			numberOfComponents = Proxy._computeNumberOfComponents(dataArraySize, pointsPerBase);
-
-			return numberOfComponents;
+			return Proxy._computeNumberOfComponents(dataArraySize, pointsPerBase);
 		}
 
 		/// <summary>

@@ -10,10 +10,9 @@ namespace cDeflate {
     public class DeflateCompression : Compression {
         #region Compression Members
         public override void Compress(byte[] sourceData, long sourceDataLength, Stream targetStream) {
-            Byte[] tmpCount = new Byte[8];
             // Header is 8 bytes in the machine's native byte order, matching BitConverter.ToInt64
             // in Decompress.
-            tmpCount = BitConverter.GetBytes(sourceDataLength);
+            Byte[] tmpCount = BitConverter.GetBytes(sourceDataLength);
             //Write length of source data as well, so we will be able to read it at the end
             targetStream.Write(tmpCount, 0, tmpCount.Length);
             // Passing true leaves targetStream open after Close, which flushes the final Deflate

@@ -139,7 +139,6 @@ namespace iBasic2D
         protected override System.Drawing.Image GetImageFromComponents(byte[] components, bool calculateStats, out InverseStatistics stats)
         {
             int imageArraySize;
-            byte[] processedComponents;
             System.Drawing.Image outputImage = null;
           
             OnProgress("Restoring settings", eIndentLevel.Constant);
@@ -190,10 +189,8 @@ namespace iBasic2D
                 else
             {
                 imageArraySize = width * height;
-                byte[] singleArray = new byte[imageArraySize];
-
                 OnProgress("Inverse fuzzy transformation...", eIndentLevel.Constant);
-                singleArray = IFTToByteArray(components, imageArraySize, Settings.PointsPerBase, height, width);
+                byte[] singleArray = IFTToByteArray(components, imageArraySize, Settings.PointsPerBase, height, width);
 
                 OnProgress("Array to image...", eIndentLevel.Constant);
                 outputImage = ImageToArrayProcessor.GetImageFromByteArrayGrayscaledImage(singleArray, width, height);
@@ -204,7 +201,7 @@ namespace iBasic2D
 
             if (calculateStats)
             {
-                stats = new InverseStatistics(Name); ;
+                stats = new InverseStatistics(Name);
             }
             else
             {

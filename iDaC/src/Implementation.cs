@@ -59,7 +59,6 @@ namespace iDaC
             byte[] aArray = null;
             byte[] bArray = null;
             byte[] cArray = null;
-            byte[] fullCompArray;
 
             LeafStats leafStats = null;
 
@@ -76,16 +75,13 @@ namespace iDaC
             OnProgress("Analysing R - component");
             // The same LeafStats instance collects all three channels, so the statistics describe
             // the whole image.
-            fullCompArray = _GetComponentsFromDataArray(aArray, ref leafStats);
-            aArray = fullCompArray;
+            aArray = _GetComponentsFromDataArray(aArray, ref leafStats);
 
             OnProgress("Analysing G - component");
-            fullCompArray = _GetComponentsFromDataArray(bArray, ref leafStats);
-            bArray = fullCompArray;
+            bArray = _GetComponentsFromDataArray(bArray, ref leafStats);
 
             OnProgress("Analysing B - component");
-            fullCompArray = _GetComponentsFromDataArray(cArray, ref leafStats);
-            cArray = fullCompArray;
+            cArray = _GetComponentsFromDataArray(cArray, ref leafStats);
 
             bool combineAllComponents = true;
             // Channel order a, b, c here must match indices 0, 1, 2 read back by SplitArrays on
@@ -101,8 +97,7 @@ namespace iDaC
             OnProgress("Done", eIndentLevel.Inner);
             if (calculateStatistics)
             {
-                ForwardStatistics fStats = new ForwardStatistics(Name, leafStats);
-                stats = fStats;
+                stats = new ForwardStatistics(Name, leafStats);
             }
             else
                 stats = null;
@@ -258,7 +253,6 @@ namespace iDaC
             double minValue = double.MaxValue;
             double maxValue = double.MinValue;
             int index = 0;
-            int returnValue = 0;
             for (int i = 0; i < count; i++)
             {
                 index = i + from;
@@ -268,8 +262,7 @@ namespace iDaC
                     maxValue = data[index];
             }
             // Max minus min of the bytes, 0..255; for values 10, 70, 40 the range is 60.
-            returnValue = (int)(maxValue - minValue);
-            return returnValue;
+            return (int)(maxValue - minValue);
         }
 
         /// <summary>
@@ -293,23 +286,19 @@ namespace iDaC
 
         private byte[] GetLengthAsArray(int length)
         {
-            int tempValue = (int)length;
             // BitConverter uses the machine's byte order, so encoder and decoder must share it.
-            byte[] returnValue = System.BitConverter.GetBytes(tempValue);
-            return returnValue;
+            return System.BitConverter.GetBytes(length);
         }
 
         private int GetLengthFromByteArray(byte[] array)
         {
-            int returnValue = 0;
-            returnValue = System.BitConverter.ToInt32(array, 0);
-            return returnValue;
+            return System.BitConverter.ToInt32(array, 0);
         }
 
         private int GetLengthFromByteArray(byte[] array, int startIndex)
         {
-            byte[] copy = new byte[4];
-            Array.Copy(array, startIndex, copy, 0, 4);
+            byte[] copy = new byte[INT_LENGTH];
+            Array.Copy(array, startIndex, copy, 0, INT_LENGTH);
             return GetLengthFromByteArray(copy);
         }
 
@@ -351,7 +340,7 @@ namespace iDaC
                 if (partSize < 2 || count < PREFIX_LENGTH * 3)
                     throw new ArgumentException("Component data are corrupted.", "components");
                 tempCmpLength = -tempCmpLength;
-                int newPartSize = (int)(partSize / 2);
+                int newPartSize = partSize / 2;
                 int tempOffset = 0;
                 int tempOffset2 = 0;
                 Array.Copy(components, from + PREFIX_LENGTH, tempLengthSection, 0, PREFIX_LENGTH);

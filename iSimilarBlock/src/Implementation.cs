@@ -59,24 +59,19 @@ namespace iSimilarBlock
             int blockCount = 0;
 
             ImageToArrayProcessor.GetYCbCrArraysFromColorImage(image, ref YArray, ref CbArray, ref CrArray);
-            byte[] tempArray = null;
-            
             this.OnProgress("Analysing Y part", Implementation.eIndentLevel.Child);
-            tempArray = GetComponentsFromPart(YArray, Settings.PointsPerBase, out blockCount);
-            YArray = tempArray;
+            YArray = GetComponentsFromPart(YArray, Settings.PointsPerBase, out blockCount);
             blockCounts[0] = blockCount;
 
             this.OnProgress("Analysing Cr part", Implementation.eIndentLevel.Child);
             // The chroma channels use PointsPerBase multiplied by the divider, not divided; with
             // the defaults 4 * 4 = 16. The inverse path must use the same product or the rebuilt
             // chroma will not match.
-            tempArray = GetComponentsFromPart(CrArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)), out blockCount); 
-            CrArray = tempArray;
+            CrArray = GetComponentsFromPart(CrArray, this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider, out blockCount); 
             blockCounts[1] = blockCount;
 
             this.OnProgress("Analysing Cb part", Implementation.eIndentLevel.Child); 
-            tempArray = GetComponentsFromPart(CbArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)), out blockCount);
-            CbArray = tempArray;
+            CbArray = GetComponentsFromPart(CbArray, this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider, out blockCount);
             blockCounts[2] = blockCount;
 
             // The three channel streams are joined first and then settings and image size are
@@ -84,15 +79,14 @@ namespace iSimilarBlock
             // must mirror that.
             ArrOperator.JoinArrays(ref result, true, YArray, CrArray, CbArray);
             base.PushSettingsToArray(ref result);
-            base.PushImageSizeToArray((int)image.Width, (int)image.Height, ref result);
+            base.PushImageSizeToArray(image.Width, image.Height, ref result);
             this.OnProgress("Done", Implementation.eIndentLevel.Child);
 
             if (calculateStatistics)
             {
                 // The statistics divide the pixel count by each block count, so each channel must
                 // have produced at least one block.
-                ForwardStatistics statistics = new ForwardStatistics(Name, blockCounts, (int)image.Width * (int)image.Height);
-                stats = statistics;
+                stats = new ForwardStatistics(Name, blockCounts, image.Width * image.Height);
             }
             else
             {
@@ -115,7 +109,6 @@ namespace iSimilarBlock
             byte[] YArray = null;
             byte[] CrArray = null;
             byte[] CbArray = null;
-            byte[] tempArray = null;
 
             this.OnProgress("Restoring components", Implementation.eIndentLevel.Child); 
 
@@ -126,14 +119,11 @@ namespace iSimilarBlock
             CrArray = joinedArrays[1];
             CbArray = joinedArrays[2];
 
-            tempArray = GetPartFromComponents(YArray, Settings.PointsPerBase);
-            YArray = tempArray;
+            YArray = GetPartFromComponents(YArray, Settings.PointsPerBase);
 
-            tempArray = GetPartFromComponents(CrArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)));
-            CrArray = tempArray;
+            CrArray = GetPartFromComponents(CrArray, this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider);
 
-            tempArray = GetPartFromComponents(CbArray, ((int)(this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider)));
-            CbArray = tempArray;
+            CbArray = GetPartFromComponents(CbArray, this.Settings.PointsPerBase * this.Settings.PointsPerBaseDivider);
 
             this.OnProgress("Array to image", Implementation.eIndentLevel.Child);
 

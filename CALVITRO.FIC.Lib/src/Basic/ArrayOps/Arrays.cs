@@ -70,7 +70,7 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
         {
             // Example: bytes 0x01 0x02 0x03 read as 66051.
             int result = (block[startIndex] << 16) + (block[startIndex + 1] << 8) + block[startIndex + 2];
-            startIndex += 3;
+            startIndex += INT3_LENGTH;
             return result;
         }
         public static void IntTo3ByteArray(ref byte[] block, ref int startIndex, int value)

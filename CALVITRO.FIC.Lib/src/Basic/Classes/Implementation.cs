@@ -82,8 +82,8 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
             stats.FinishTime = finishTime;
             // The ratio of CompressedLength to OriginLength gives the compression. OriginLength
             // assumes 3 bytes per pixel, so a 100x50 image counts as 15000 bytes.
-            stats.CompressedLength = (Int32)ret.Length;
-            stats.OriginLength = (Int32)image.Width * image.Height * 3; //len in bytes
+            stats.CompressedLength = ret.Length;
+            stats.OriginLength = image.Width * image.Height * 3; //len in bytes
             // Cleared so that no later call sees these settings.
             this._Settings = null;
             return ret;
