@@ -40,12 +40,8 @@ namespace CALVITRO.FIC.Client
         /// </summary>
         public Compression GetInstance()
         {
-            Compression compression = null;
             System.Reflection.ConstructorInfo constructorInfo = Type.GetConstructor(new Type[] { });
-            object instance = constructorInfo.Invoke(null);
-            compression = (Compression)instance;
-
-            return compression;
+            return (Compression)constructorInfo.Invoke(null);
         }
 
         public string ToInfoString()

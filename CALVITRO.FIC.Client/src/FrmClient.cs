@@ -43,13 +43,12 @@ namespace CALVITRO.FIC.Client {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void btnOpenImageFile_Click(object sender, EventArgs e) {
-            string fileName = null;
             // The file name is cleared first so that cancelling the dialog leaves it empty and the
             // method returns.
             ofdImage.FileName = null;
 
             ofdImage.ShowDialog();
-            fileName = ofdImage.FileName;
+            string fileName = ofdImage.FileName;
             if (string.IsNullOrEmpty(fileName))
                 return;
             try {
@@ -69,8 +68,7 @@ namespace CALVITRO.FIC.Client {
         /// </summary>
         /// <param name="fileName">Image file name.</param>
         private void LoadImageFile(string fileName) {
-            Image image = null;
-            image = Image.FromFile(fileName);
+            Image image = Image.FromFile(fileName);
             openedImageName = Path.GetFileNameWithoutExtension(fileName);
 
             // Both views are sized to the image. The old target is cleared so a result from a
@@ -230,7 +228,6 @@ namespace CALVITRO.FIC.Client {
             // 255. For example, 10 and 7 give 9, while a gap of 16 gives 256, which is capped to
             // 255. The loop runs over the first array's length, so the second image must give at
             // least as many bytes. The result takes the first image's width and height.
-            Image img;
             byte[] f = ImageToArrayProcessor.GetByteArrayFromColorImage(first);
             byte[] s = ImageToArrayProcessor.GetByteArrayFromColorImage(second);
             byte[] d = new byte[f.Length];
@@ -242,8 +239,7 @@ namespace CALVITRO.FIC.Client {
             }
             f = null;
             s = null;
-            img = ImageToArrayProcessor.GetImageFromByteArrayColorImage(d, first.Width, first.Height);
-            return img;
+            return ImageToArrayProcessor.GetImageFromByteArrayColorImage(d, first.Width, first.Height);
         }
 
         /// <summary>

@@ -43,12 +43,8 @@ namespace CALVITRO.FIC.Client
         /// </summary>
         public Implementation GetInstance()
         {
-            Implementation implementation = null;
             System.Reflection.ConstructorInfo constructorInfo = Type.GetConstructor(new Type[] { });
-            object instance = constructorInfo.Invoke(null);
-            implementation = (Implementation)instance;
-            
-            return implementation;
+            return (Implementation)constructorInfo.Invoke(null);
         }
 
         public string ToInfoString()

@@ -136,8 +136,6 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
         /// <returns>gray scale image(copy of source passed)</returns>
         public static Image ConvertImageToGrayScale(Image source)
         {
-            Image retSrc = null;
-
             Bitmap srcBmp = new Bitmap(source);
             Bitmap resultBmp = new Bitmap(srcBmp.Width, srcBmp.Height);
 
@@ -156,8 +154,7 @@ namespace CALVITRO.FIC.Lib.Basic.ArrayOps
             }
 
             srcBmp.Dispose();
-            retSrc = resultBmp;
-            return retSrc;
+            return resultBmp;
         }
 
         #endregion

@@ -52,8 +52,8 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
         {
             get
             {
-                Assembly ass = this.GetType().Assembly;
-                AssemblyName name = ass.GetName();
+                Assembly assembly = this.GetType().Assembly;
+                AssemblyName name = assembly.GetName();
                 // Gives four dot-separated parts from the assembly of the concrete subclass, not
                 // of this base class.
                 String ret = String.Format("{0}.{1}.{2}.{3}",
@@ -120,9 +120,7 @@ namespace CALVITRO.FIC.Lib.Basic.Classes
         }
         public virtual QualityStatistics GetQualityStatistic(Image sourceImage, Image restoredImage)
         {
-            QualityStatistics stats = null;
-            stats = new QualityStatistics(this.Name, sourceImage, restoredImage);
-            return stats;
+            return new QualityStatistics(this.Name, sourceImage, restoredImage);
         }
 
         /// <summary>
